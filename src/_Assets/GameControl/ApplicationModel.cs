@@ -1,0 +1,9 @@
+using UnityEngine;
+
+using UnityEngine;
+
+public class ApplicationModel {
+
+	//Game status
+	public static bool backHomeAndLoadLevel;
+}
