@@ -44,6 +44,7 @@ public class GameNinjaController : MonoBehaviour {
     public int mystar;
 
     public int gameStat;
+    public static class GameStat { public const int FINISH = 4; }
 
     public int thisLevel;
 
