@@ -10,24 +10,30 @@ public static class Program
     public static void Main()
     {
         Scenes.Register();
-        Load("HomeScene");
-        string line;
-        while ((line = System.Console.ReadLine()) != null)
+        string loaded = null;
+        foreach (var name in SceneManager.loaders.Keys.ToList())
+        {
+            var build = SceneManager.loaders[name];
+            SceneManager.loaders[name] = () => { build(); loaded = name; };
+        }
+        Engine.Load("HomeScene");
+        string line = "";
+        do
         {
             var words = line.Trim().Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) continue;
-            System.Console.WriteLine("> " + line.Trim());
-            string scene = SceneManager.GetActiveScene().name;
-            Run(words);
-            if (SceneManager.GetActiveScene().name != scene) System.Console.WriteLine("[scene " + SceneManager.GetActiveScene().name + " loaded]");
-        }
-    }
-
-    static void Load(string scene)
-    {
-        Engine.Load(scene);
-        Scenes.Wait(0.02f);
-        System.Console.WriteLine("[scene " + scene + " loaded]");
+            if (words.Length > 0 && !words[0].StartsWith("#"))
+            {
+                System.Console.WriteLine("> " + line.Trim());
+                Run(words);
+            }
+            // A loaded scene gets its first frame (Start) before the next command.
+            while (loaded != null)
+            {
+                System.Console.WriteLine("[scene " + loaded + " loaded]");
+                loaded = null;
+                Scenes.Wait(0.02f);
+            }
+        } while ((line = System.Console.ReadLine()) != null);
     }
 
     static void Run(string[] w)

@@ -112,7 +112,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool serialized = t.Assembly == engine
-                        || (f.IsPublic && !f.IsNotSerialized && Serializable(f.FieldType));
+                        || (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute)) && Serializable(f.FieldType));
                     if (serialized) f.SetValue(dst, CopyValue(f.GetValue(src), map));
                 }
         }
