@@ -66,7 +66,7 @@ public class GameOverController : MonoBehaviour {
             }
             else
             {
-                gameControl.GetComponent<GameNinjaController>().restart();
+                gameControl.GetComponent<GameNinjaController>().backHome();
             }
         }
         else
@@ -93,7 +93,7 @@ public class GameOverController : MonoBehaviour {
             }
             else
             {
-                gameControl.GetComponent<GameNinjaController>().restart();
+                gameControl.GetComponent<GameNinjaController>().backLevel();
             }
         }
         else
