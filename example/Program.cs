@@ -107,7 +107,9 @@ public static class Program
     {
         var go = Find(name);
         if (go == null) return;
-        System.Console.WriteLine(go.name + (go.activeInHierarchy ? " (active)" : " (hidden)") + " at " + go.transform.position);
+        var canvas = go.GetComponent<Canvas>();
+        bool shown = go.activeInHierarchy && (canvas == null || canvas.enabled);
+        System.Console.WriteLine(go.name + (shown ? " (shown)" : " (hidden)") + " at " + go.transform.position);
         Texts(go, "  ");
     }
 
