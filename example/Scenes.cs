@@ -582,7 +582,7 @@ public static class Scenes
         GameObject Golem(string name, string tag, GameObject mini)
         {
             var golem = Rig(name, tag, 1.5f, 2);
-            var stone = Body("Stone", null, "EnemyStone", 0.6f, 0.6f, false);
+            var stone = Obj("Stone", null, "EnemyStone", 0.6f, 0.6f);
             stone.AddComponent<Rigidbody2D>();
             stone.AddComponent<PolygonCollider2D>().isTrigger = true;
             stone.AddComponent<StoneController>();
