@@ -458,7 +458,7 @@ public static class Scenes
         var go = Body("DragonBall", null, "DragonBall", 0.8f, 0.8f, true);
         var b = Look(go.AddComponent<DragonBallController>());
         b.lightColor = Obj("LightColor", go, null, 1, 1);
-        var fire = Trap("FireTrap", "Dont_touch", 1, 1, typeof(FireTrapController));
+        var fire = Trap("BallFire", "Dont_touch", 1, 1, typeof(FireTrapController));
         fire.AddComponent<Animator>();
         b.fireTrapPrefab = fire;
         go.AddComponent<SkillEffecController>().effectSkillUnit = EffectUnit();
@@ -481,26 +481,27 @@ public static class Scenes
         var e = Body(name, null, tag, w, h, false);
         e.AddComponent<Rigidbody2D>();
         Obj("groundCheck", e, null, 0, 0, 0, -h / 2 - 0.1f);
-        foreach (var part in new[] { "head", "leg", "hand", "handLeft" }) Obj(part, e, null, 0.5f, 0.5f).AddComponent<Animator>();
+        foreach (var part in new[] { "Head", "Leg", "Hand", "HandLeft" }) Obj(name + part, e, null, 0.5f, 0.5f).AddComponent<Animator>();
         var hp = Obj("hpBar", e, null, 0, 0, -0.38f, h / 2 + 0.3f);
         hp.AddComponent<EnemyHpController>().currentHpBar = Obj("currentHp", hp, null, 1, 0.1f);
         return e;
     }
 
+    static GameObject Part(GameObject e, string part) => e.transform.Find(e.name + part).gameObject;
+
     static T Enemy<T>(GameObject e) where T : MonoBehaviour
     {
         var c = e.AddComponent<T>();
-        Wire(c, ("headSprite", e.transform.Find("head").gameObject), ("legSprite", e.transform.Find("leg").gameObject),
-            ("handSprite", e.transform.Find("hand").gameObject), ("hpBar", e.transform.Find("hpBar").gameObject));
+        Wire(c, ("headSprite", Part(e, "Head")), ("legSprite", Part(e, "Leg")), ("handSprite", Part(e, "Hand")), ("hpBar", e.transform.Find("hpBar").gameObject));
         return c;
     }
 
     // Melee: a trigger reach owned by the enemy, struck by the hand's animation event.
     static void Melee(GameObject e, MonoBehaviour c)
     {
-        var reach = Body("MeleeAttack", e, null, 1.5f, 2, true, 0.8f);
+        var reach = Body(e.name + "Reach", e, null, 1.5f, 2, true, 0.8f);
         reach.AddComponent<MeleeAttackController>().owner = e;
-        e.transform.Find("hand").gameObject.AddComponent<HandSwordController>().meleeAttack = reach;
+        Part(e, "Hand").AddComponent<HandSwordController>().meleeAttack = reach;
         Wire(c, ("meleeAttack", reach), ("sword", Obj("sword", e, null, 1, 0.2f)));
     }
 
@@ -530,7 +531,7 @@ public static class Scenes
         Explosions(e);
         var die = e.AddComponent<BossDieController>();
         die.bodySprite = Obj("body", e, null, 1, 2);
-        die.bodyDieSprite = e.transform.Find("head").gameObject;
+        die.bodyDieSprite = Part(e, "Head");
         die.explosePrefab = ExploseLight();
     }
 
@@ -575,6 +576,7 @@ public static class Scenes
         var mage = Rig("Mage", "Enemy_Mage");
         var mageWeapon = Shooter(mage, "Staff", Shot("FireBold", "EnemyFireBall", typeof(FireBoldController)), typeof(MageWeaponController));
         mageWeapon.AddComponent<Animator>();
+        mageWeapon.transform.Find("archerDefault").gameObject.AddComponent<Animator>();
         Look(mageWeapon.GetComponent<MageWeaponController>()).lightBall = Obj("lightBall", mageWeapon, null, 0.3f, 0.3f);
         Enemy<MageController>(mage).weapon = mageWeapon;
         p["magePrefab"] = Prefab(mage);
@@ -597,7 +599,7 @@ public static class Scenes
         var witch = Rig("Witch", "Enemy_Witch");
         var wand = Shooter(witch, "Wand", Shot("WitchBold", "WitchBold", typeof(FireBoldController)), typeof(WitchWeaponController));
         Enemy<WitchController>(witch).weapon = wand;
-        witch.transform.Find("hand").gameObject.AddComponent<WitchHandController>().weapon = wand;
+        Part(witch, "Hand").AddComponent<WitchHandController>().weapon = wand;
         p["witchPrefab"] = Prefab(witch);
 
         p["bossDragonEarth"] = Dragon("Enemy_Dragon_Earth");
@@ -618,11 +620,11 @@ public static class Scenes
             var boss = Rig(name, tag, 1.5f, 2.5f);
             Boss(boss);
             var c = Enemy<T>(boss);
-            var w1 = BossWeapon(Obj("weapon1", boss, null, 0.5f, 0.5f, 0.5f));
-            var w2 = BossWeapon(Obj("weapon2", boss, null, 0.5f, 0.5f, -0.5f));
-            Wire(c, ("handLeftSprite", boss.transform.Find("handLeft").gameObject), ("weapon1", w1), ("weapon2", w2));
-            boss.transform.Find("hand").gameObject.AddComponent<HandSkillController>().weapon = w1;
-            boss.transform.Find("handLeft").gameObject.AddComponent<HandSkillController>().weapon = w2;
+            var w1 = BossWeapon(Obj(name + "Weapon1", boss, null, 0.5f, 0.5f, 0.5f));
+            var w2 = BossWeapon(Obj(name + "Weapon2", boss, null, 0.5f, 0.5f, -0.5f));
+            Wire(c, ("handLeftSprite", Part(boss, "HandLeft")), ("weapon1", w1), ("weapon2", w2));
+            Part(boss, "Hand").AddComponent<HandSkillController>().weapon = w1;
+            Part(boss, "HandLeft").AddComponent<HandSkillController>().weapon = w2;
             return boss;
         }
         var diablo = Caster<DiabloController>("Diablo", "Enemy_Boss_Diablo");

@@ -76,7 +76,7 @@ public class DiabloController : MonoBehaviour {
 		jumpForce = 520f;
 		damageStack=0;
 		int level = gameControl.GetComponent<GameNinjaController>().thisLevel;
-		myInfo = gameControl.GetComponent<DataMangerController>().getGameObjectById(104,level);
+		myInfo = gameControl.GetComponent<DataMangerController>().getGameObjectById(102,level);
 		maxhp = myInfo.hp;
 		hp = maxhp;	
 		weapon1.GetComponent<BossWeaponController>().damage=myInfo.damage;
