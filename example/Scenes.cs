@@ -18,7 +18,7 @@ public static class Scenes
         for (int i = 1; i <= 50; i++) SceneManager.loaders[i.ToString()] = Level;
     }
 
-    // Runs frames for the given seconds, playing the animation clips' end events that remove effect pieces.
+    // Runs frames for the given seconds, playing the end event of the effect pieces' animation clips (1 s).
     public static void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 0.0001f; t += 0.02f)
@@ -27,7 +27,7 @@ public static class Scenes
             foreach (var o in Engine.objects.ToList())
             {
                 MonoBehaviour b = o.GetComponent<EffectObjectController>() ?? (MonoBehaviour)o.GetComponent<ExploseLightController>();
-                if (b != null && played.Add(b)) b.Invoke("remove", 0.5f);
+                if (b != null && played.Add(b)) b.Invoke("remove", 1);
             }
         }
     }

@@ -24,6 +24,17 @@ public class EnemyTests : Host
         return e;
     }
 
+    // Whether an object of that name appears within the given seconds.
+    static bool Spawned(string name, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.02f)
+        {
+            if (Count(name) > 0) return true;
+            Scenes.Wait(0.02f);
+        }
+        return false;
+    }
+
     static void Hit(GameObject shot, GameObject target) => Program.Contact(shot, target, true);
 
     GameObject Shuriken(int damage)
@@ -211,8 +222,7 @@ public class EnemyTests : Host
             game.player.transform.position = boss.transform.position + new Vector3(-3, 0, 0);
             foreach (var hand in new[] { "Hand", "HandLeft" })
                 Find(name.Replace("(Clone)", "") + hand).GetComponent<HandSkillController>()?.weaponBossAttack();
-            Scenes.Wait(5);
-            Assert.True(Count(shot) > 0, name);
+            Assert.True(Spawned(shot, 5), name);
         }
     }
 

@@ -152,6 +152,7 @@ namespace UnityEngine
                 if (Live(b)) { b.started = true; Call(b, "Start"); }
             foreach (var b in live) if (b.started && Live(b)) Call(b, "FixedUpdate");
             foreach (var b in live) if (b.started && Live(b)) Call(b, "Update");
+            Look();
             foreach (var i in invokes.Where(i => i.due <= Time.time && i.step < steps).OrderBy(i => i.due).ToList())
             {
                 if (!invokes.Remove(i) || i.target.destroyed) continue;
@@ -159,6 +160,25 @@ namespace UnityEngine
             }
             Flush();
             if (SceneManager.pending != null) LoadNow();
+        }
+
+        // OnBecameVisible / OnBecameInvisible when a renderer enters or leaves the main camera's view.
+        static void Look()
+        {
+            var cam = Camera.main;
+            if (cam == null) return;
+            var c = cam.transform.position;
+            float h = cam.orthographicSize, w = h * cam.aspect;
+            foreach (var o in objects.Where(o => o.activeInHierarchy).ToList())
+            {
+                var r = o.GetComponent<Renderer>();
+                if (r == null) continue;
+                var b = r.bounds;
+                bool seen = b.max.x >= c.x - w && b.min.x <= c.x + w && b.max.y >= c.y - h && b.min.y <= c.y + h;
+                if (seen == r.isVisible) continue;
+                r.isVisible = seen;
+                o.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible");
+            }
         }
 
         // Runs frames of 0.02 s for the given seconds.

@@ -186,6 +186,7 @@ namespace UnityEngine
     {
         Material own;
         public bool enabled { get; set; } = true;
+        public bool isVisible { get; internal set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public Material material { get => own ?? (own = new Material()); set => own = value; }
