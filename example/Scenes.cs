@@ -24,6 +24,7 @@ public static class Scenes
         for (float t = 0; t < seconds - 0.0001f; t += 0.02f)
         {
             Engine.Step();
+            played.RemoveWhere(b => !b);
             foreach (var o in Engine.objects.ToList())
             {
                 MonoBehaviour b = o.GetComponent<EffectObjectController>() ?? (MonoBehaviour)o.GetComponent<ExploseLightController>();

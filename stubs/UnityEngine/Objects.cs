@@ -65,12 +65,11 @@ namespace UnityEngine
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>()
         {
-            if (!activeInHierarchy && transform.parent != null) return default;
+            if (!activeInHierarchy) return default;
             var own = GetComponent<T>();
             if (own != null) return own;
             foreach (var child in transform.children)
             {
-                if (!child.gameObject.activeSelf) continue;
                 var found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null) return found;
             }
