@@ -95,8 +95,7 @@ public static class Program
                 else if (typeof(Component).IsAssignableFrom(type)) value = Find(arg)?.GetComponent(type);
                 else value = System.Convert.ChangeType(arg, type, System.Globalization.CultureInfo.InvariantCulture);
             }
-            try { m.Invoke(b, new[] { value }.Take(m.GetParameters().Length).ToArray()); }
-            catch (TargetInvocationException e) { System.Console.WriteLine(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            Engine.Call(b, method, value);
             return;
         }
         System.Console.WriteLine("no method " + method + " on " + target.name);

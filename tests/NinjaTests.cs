@@ -159,12 +159,13 @@ public class NinjaTests : Host
     public void PacksAndPotionsRefill()
     {
         Play(1);
-        GameObject Spawn(string field) => Object.Instantiate((GameObject)typeof(ItemPrefabList).GetField(field).GetValue(Get<ItemPrefabList>("GroundCreator")), Vector3.zero, Quaternion.identity);
+        var items = Get<ItemPrefabList>("GroundCreator");
+        GameObject Spawn(GameObject prefab) => Object.Instantiate(prefab, Vector3.zero, Quaternion.identity);
         Ninja.hp = 4;
         Ninja.mana = 1;
-        Touch(Spawn("itemShuriken"));
-        Touch(Spawn("itemHealing"));
-        Touch(Spawn("itemMana"));
+        Touch(Spawn(items.itemShuriken));
+        Touch(Spawn(items.itemHealing));
+        Touch(Spawn(items.itemMana));
         Assert.Equal("13", Hud("ShurikenLabel"));
         Assert.Equal("15/15", Hud("HpLabel"));
         Assert.Equal("10/10", Hud("ManaLabel"));

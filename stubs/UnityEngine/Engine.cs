@@ -181,12 +181,6 @@ namespace UnityEngine
             }
         }
 
-        // Runs frames of 0.02 s for the given seconds.
-        public static void Run(float seconds)
-        {
-            for (float t = 0; t < seconds - 0.0001f; t += 0.02f) Step();
-        }
-
         static void Flush()
         {
             while (dying.Count > 0)
