@@ -519,7 +519,7 @@ public static class Scenes
         var b = go.AddComponent<BossWeaponController>();
         b.ballPrefab = DragonBall();
         b.rainPrefab = Rain();
-        b.trapPrefab = Prefab(Obj("BossTrap", null, null, 1, 1));
+        b.trapPrefab = Trap("BossTrap", "Dont_touch", 1, 1, typeof(StoneRaiseController));
         return go;
     }
 

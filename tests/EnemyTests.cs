@@ -177,12 +177,18 @@ public class EnemyTests : Host
     }
 
     [Fact]
-    public void ADragonsElementFollowsItsTag()
+    public void ADragonsElementFollowsItsTagAndTheSwordHurtsEach()
     {
         Play(1);
         var kinds = new (string field, int type)[] { ("bossDragonEarth", 1), ("bossDragonFire", 2), ("bossDragonPoison", 4), ("bossDragonIce", 7), ("bossDragonYellow", 5) };
         foreach (var (field, type) in kinds)
-            Assert.Equal(type, Spawn(field, 100).GetComponent<DragonController>().dragonType);
+        {
+            var dragon = Spawn(field, 100).GetComponent<DragonController>();
+            Assert.Equal(type, dragon.dragonType);
+            Program.Contact(Find("MeleeAttack"), dragon.gameObject, true);
+            Get<Console>("Console").attack();
+            Assert.True(dragon.hp < dragon.maxhp, field);
+        }
     }
 
     [Fact]
@@ -224,6 +230,20 @@ public class EnemyTests : Host
                 Find(name.Replace("(Clone)", "") + hand).GetComponent<HandSkillController>()?.weaponBossAttack();
             Assert.True(Spawned(shot, 5), name);
         }
+    }
+
+    [Fact]
+    public void ABossTrapRaisesAStoneUnderTheNinjaThatHurtsAndSinks()
+    {
+        Play(20);
+        Find("DiabloWeapon1").GetComponent<BossWeaponController>().trap();
+        var stone = Find("BossTrap(Clone)");
+        Assert.Equal(At.x, stone.transform.position.x);
+        var ninja = game.player.GetComponent<NinjaController>();
+        Program.Contact(game.player, stone, true);
+        Assert.Equal(ninja.maxhp - 7, ninja.hp);
+        Scenes.Wait(2.05f);
+        Assert.False(stone);
     }
 
     [Fact]

@@ -186,6 +186,7 @@ public class LevelTests : Host
         Program.Contact(game.player, checkpoint, true);
         Assert.True(checkpoint.transform.Find("Flag").gameObject.activeSelf);
         Program.Contact(game.player, Find("Key(Clone)"), true);
+        Program.Contact(game.player, Find("Star(Clone)"), true);
         var first = game.player;
         first.GetComponent<NinjaController>().takeDamage(100, true);
         Scenes.Wait(2.1f);
@@ -200,6 +201,8 @@ public class LevelTests : Host
         Assert.Equal(1, game.player.GetComponent<NinjaController>().keyget);
         Assert.Same(game.player, Get<Console>("Console").charactorObject);
         Assert.Equal("1", Get<Text>("KeyLabel").text);
+        Program.Contact(game.player, Find("Star(Clone)"), true);
+        Assert.Equal(2, game.mystar);
     }
 
     [Fact]

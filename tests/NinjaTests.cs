@@ -204,6 +204,7 @@ public class NinjaTests : Host
         Touch(Find("Key(Clone)"));
         Touch(keyLock);
         Assert.Equal(0, game.key);
+        Touch(Object.Instantiate(Get<ItemPrefabList>("GroundCreator").itemShuriken, Vector3.zero, Quaternion.identity));
         Assert.Equal("0", Hud("KeyLabel"));
         Assert.True(keyLock.GetComponent<KeyLockController>().unlock);
         Scenes.Wait(1.1f);

@@ -29,6 +29,20 @@ public class StoreAdsTests : Host
     }
 
     [Fact]
+    public void TheStoreInALevelShowsTheGoldAfterAnUpgrade()
+    {
+        PlayerPrefs.SetInt("CurrentGold", 100);
+        Load("1");
+        var canvases = Get<GameCanvasParentController>("GameCanvas");
+        canvases.showStore();
+        canvases.showPlayerStatCanvas();
+        Scenes.Wait(0.02f);
+        Get<PlayerStatBoxController>("HpBox").upgradeItem();
+        canvases.showStore();
+        Assert.Equal("75", Get<Text>("StoreGold").text);
+    }
+
+    [Fact]
     public void AnUnpaidPurchaseGrantsNothingAndLogsTheFailure()
     {
         var store = OpenStore();

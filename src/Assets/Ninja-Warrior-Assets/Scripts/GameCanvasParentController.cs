@@ -42,7 +42,7 @@ public class GameCanvasParentController : MonoBehaviour
 			GameObject.FindGameObjectWithTag("SoundManager").GetComponent<SoundEffectController>().playButtonSoundClick();
 		}
 		gameStoreCanvas.SetActive(true);
-		gameStoreCanvas.GetComponent<PlayerStatCanvasController>().refreshAll();
+		gameStoreCanvas.GetComponent<StoreController>().refreshUI();
 	}
 
 	public void showRevival()

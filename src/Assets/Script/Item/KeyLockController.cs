@@ -18,6 +18,7 @@ public class KeyLockController : MonoBehaviour {
 					int currentKey = gameControl.GetComponent<GameNinjaController>().key;
 					currentKey --;
 					gameControl.GetComponent<GameNinjaController>().key = currentKey;
+					gameControl.GetComponent<GameNinjaController>().player.GetComponent<NinjaController>().keyget = currentKey;
 					gameControl.GetComponent<GameNinjaController>().updateKey (currentKey);
 					unlockObject.GetComponent<KeyPassController>().unlockPass();
 					unlock = true;

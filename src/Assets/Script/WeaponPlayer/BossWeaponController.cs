@@ -117,7 +117,11 @@ public class BossWeaponController : MonoBehaviour {
 	}
 
 	public void trap() {
-
+		GameObject player = GameObject.FindGameObjectWithTag ("Player");
+		Vector3 playerPosition = player.transform.position;
+		Vector3 spawnPosition = new Vector3 (playerPosition.x, playerPosition.y, gameObject.transform.position.z);
+		// intantiate stone
+		Instantiate (trapPrefab, spawnPosition, Quaternion.identity);
 	}
 
 	public void nova() {

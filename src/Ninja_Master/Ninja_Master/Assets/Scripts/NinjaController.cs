@@ -90,7 +90,7 @@ public class NinjaController : MonoBehaviour
 		isPoisoning = false;
 		poisonStack = 0;
 		poisonLevel = 1;
-		starCollect = 0;
+		starCollect = gameControl.GetComponent<GameNinjaController> ().mystar;
 		iceIcon.SetActive (false);
 		poisonIcon.SetActive (false);
 		poisonEffect ();
