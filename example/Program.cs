@@ -101,14 +101,15 @@ public static class Program
         System.Console.WriteLine("no method " + method + " on " + target.name);
     }
 
-    // Prints the object's active state and the texts under it.
+    // Prints the object's active state, position and own sprite, and the texts under it.
     static void Show(string name)
     {
         var go = Find(name);
         if (go == null) return;
         var canvas = go.GetComponent<Canvas>();
         bool shown = go.activeInHierarchy && (canvas == null || canvas.enabled);
-        System.Console.WriteLine(go.name + (shown ? " (shown)" : " (hidden)") + " at " + go.transform.position);
+        var sprite = go.GetComponent<SpriteRenderer>()?.sprite ?? go.GetComponent<Image>()?.sprite;
+        System.Console.WriteLine(go.name + (shown ? " (shown)" : " (hidden)") + " at " + go.transform.position + (sprite != null ? " sprite " + sprite.name : ""));
         Texts(go, "  ");
     }
 

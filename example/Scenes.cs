@@ -18,7 +18,7 @@ public static class Scenes
         for (int i = 1; i <= 50; i++) SceneManager.loaders[i.ToString()] = Level;
     }
 
-    // Runs frames for the given seconds, playing the end event of the effect pieces' animation clips (1 s).
+    // Runs frames for the given seconds, playing the end event of the effect pieces' animation clips and of a red wood's Gone clip (1 s).
     public static void Wait(float seconds)
     {
         for (float t = 0; t < seconds - 0.0001f; t += 0.02f)
@@ -27,7 +27,8 @@ public static class Scenes
             played.RemoveWhere(b => !b);
             foreach (var o in Engine.objects.ToList())
             {
-                MonoBehaviour b = o.GetComponent<EffectObjectController>() ?? (MonoBehaviour)o.GetComponent<ExploseLightController>();
+                MonoBehaviour b = o.GetComponent<EffectObjectController>() ?? (MonoBehaviour)o.GetComponent<ExploseLightController>()
+                    ?? (o.GetComponent<Animator>()?.GetBool("Gone") == true ? o.GetComponent<WoodController>() : null);
                 if (b != null && played.Add(b)) b.Invoke("remove", 1);
             }
         }
@@ -280,6 +281,7 @@ public static class Scenes
         Look(wc.nuocbanlen.AddComponent<NuocbanlenController>());
         gnc.water = water;
         var background = Obj("Background", null, null, 32, 20);
+        Look(Obj("EmptyGround", null, null, 32, 2, 4, -8).AddComponent<EmtygroundController>(), 32, 2);
         var cam = Obj("MainCamera", null, "MainCamera", 0, 0, 0, 2);
         cam.AddComponent<Camera>();
         var cc = Look(cam.AddComponent<CameraController>());
@@ -673,6 +675,7 @@ public static class Scenes
         var flower = Obj("FlowerShot", null, null, 1, 1.5f);
         var fs = Look(flower.AddComponent<FlowerShotController>());
         fs.prefabBullet = DragonBall();
+        fs.prefabBullet.GetComponent<DragonBallController>().xSpeed = 4;
         fs.daubonghoa = Obj("FlowerHead", flower, null, 0.6f, 0.6f, 0, 0.5f);
         fs.weapon = Obj("FlowerMouth", flower, null, 0, 0, -0.3f, 0.5f);
         p["flowerShot"] = Prefab(flower);

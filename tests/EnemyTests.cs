@@ -152,6 +152,10 @@ public class EnemyTests : Host
         Scenes.Wait(2.5f);
         int balls = Count("DragonBall(Clone)");
         Assert.True(balls > 0);
+        var ball = Find("DragonBall(Clone)").transform;
+        float x = ball.position.x;
+        Scenes.Wait(0.2f);
+        Assert.True(ball.position.x < x - 0.5f);
         game.player.transform.position += new Vector3(0, 5, 0);
         Scenes.Wait(1.2f);
         int after = Engine.objects.Count(o => o.name == "DragonBall(Clone)");

@@ -248,6 +248,7 @@ public class LevelTests : Host
         Assert.Equal("redBg", Find("Background").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("waterOrange", Find("Water").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("groundSprite2", Find("FirstGround").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("gray", Find("EmptyGround").GetComponent<SpriteRenderer>().sprite.name);
         Assert.All(Engine.objects.Where(o => o.name == "Tree(Clone)"), t => Assert.StartsWith("deathTree", t.GetComponent<SpriteRenderer>().sprite.name));
 
         Load("25");

@@ -317,13 +317,10 @@ public class NinjaTests : Host
     public void EachEventPlaysItsClipOnceWhileSoundIsOn()
     {
         Play(1);
-        var audio = Get<AudioSource>("SoundManager");
         void Plays(string clip, System.Action action)
         {
-            int before = audio.played.Count;
-            action();
-            Scenes.Wait(0.02f);
-            Assert.Equal(new[] { clip }, audio.played.Skip(before).Select(c => c.name));
+            string log = Log(() => { action(); Scenes.Wait(0.02f); });
+            Assert.Equal(new[] { "Sound: " + clip }, log.Split('\n').Where(l => l.StartsWith("Sound:")));
         }
         Plays("jumpSound", Pad.buttonJumpClick);
         Plays("shurikenSound", Pad.shot);
@@ -335,10 +332,11 @@ public class NinjaTests : Host
         Plays("waterFallSound", () => Touch(Find("WaterDetect")));
 
         PlayerPrefs.SetInt("SoundOff", 1);
-        int count = audio.played.Count;
-        Pad.shot();
-        Touch(Find("Coin(Clone)"));
-        game.gameOver(true);
-        Assert.Equal(count, audio.played.Count);
+        Assert.DoesNotContain("Sound:", Log(() =>
+        {
+            Pad.shot();
+            Touch(Find("Coin(Clone)"));
+            game.gameOver(true);
+        }));
     }
 }

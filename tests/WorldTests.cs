@@ -109,6 +109,8 @@ public class WorldTests : Host
         Program.Contact(game.player, red, true);
         Assert.True(red.GetComponent<Animator>().GetBool("Gone"));
         Assert.Equal("redWood", red.GetComponent<SpriteRenderer>().sprite.name);
+        Scenes.Wait(1.05f);
+        Assert.False(red);
     }
 
     [Fact]

@@ -326,13 +326,14 @@ namespace UnityEngine
         public AudioClip(string name) { this.name = name; }
     }
 
+    // Records the clips played and logs each one; no sound.
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool isPlaying;
         public List<AudioClip> played = new List<AudioClip>();
-        public void Play() { isPlaying = true; if (clip != null) played.Add(clip); }
-        public void PlayOneShot(AudioClip clip) => played.Add(clip);
+        public void Play() { isPlaying = true; if (clip != null) PlayOneShot(clip); }
+        public void PlayOneShot(AudioClip clip) { played.Add(clip); Debug.Log("Sound: " + clip); }
         public void Stop() => isPlaying = false;
     }
 
@@ -380,7 +381,7 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         public static string path = System.IO.Path.Combine(
-            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "NinjaWarrior", "PlayerPrefs.txt");
+            Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "NinjaWarrior", "PlayerPrefs.txt");
         static Dictionary<string, int> values;
         static Dictionary<string, int> Values
         {
