@@ -181,7 +181,7 @@ public class EnemyTests : Host
     }
 
     [Fact]
-    public void ADragonsElementFollowsItsTagAndTheSwordHurtsEach()
+    public void ADragonsElementFollowsItsTagAndTheSwordShurikenAndNinjaMeetEach()
     {
         Play(1);
         var kinds = new (string field, int type)[] { ("bossDragonEarth", 1), ("bossDragonFire", 2), ("bossDragonPoison", 4), ("bossDragonIce", 7), ("bossDragonYellow", 5) };
@@ -192,6 +192,13 @@ public class EnemyTests : Host
             Program.Contact(Find("MeleeAttack"), dragon.gameObject, true);
             Get<Console>("Console").attack();
             Assert.True(dragon.hp < dragon.maxhp, field);
+            var shuriken = Shuriken(1);
+            Hit(shuriken, dragon.gameObject);
+            Get<Console>("Console").moveRightHold();
+            Program.Contact(game.player, dragon.gameObject, true);
+            Assert.Equal(0, game.player.GetComponent<NinjaController>().xDirection);
+            Scenes.Wait(0.02f);
+            Assert.False(shuriken, field);
         }
     }
 
@@ -233,6 +240,10 @@ public class EnemyTests : Host
             foreach (var hand in new[] { "Hand", "HandLeft" })
                 Find(name.Replace("(Clone)", "") + hand).GetComponent<HandSkillController>()?.weaponBossAttack();
             Assert.True(Spawned(shot, 5), name);
+            var shuriken = Shuriken(1);
+            Hit(shuriken, boss);
+            Scenes.Wait(0.02f);
+            Assert.False(shuriken, name);
         }
     }
 

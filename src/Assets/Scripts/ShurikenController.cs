@@ -27,7 +27,7 @@ public class ShurikenController : MonoBehaviour {
 		Destroy (gameObject);
 	}
 	void OnTriggerEnter2D (Collider2D other) {
-		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini"  || other.tag == "Enemy_Giant"  || other.tag == "Enemy_Witch" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Boss_Samurai"  || other.tag == "Enemy_Boss_Diablo" || other.tag == "Enemy_Boss_IceQueen" || other.tag == "Enemy_Boss_PoisonWitch") {
+		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini"  || other.tag == "Enemy_Giant"  || other.tag == "Enemy_Witch" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Dragon_Lightning" || other.tag == "Enemy_Boss_Samurai"  || other.tag == "Enemy_Boss_Diablo" || other.tag == "Enemy_Boss_IceQueen" || other.tag == "Enemy_Boss_PoisonWitch" || other.tag == "Enemy_Boss_Zeus") {
 			remove ();
 		}
 		if (other.tag == "CanBeGround") {

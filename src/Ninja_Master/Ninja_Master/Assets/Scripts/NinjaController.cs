@@ -653,6 +653,7 @@ public class NinjaController : MonoBehaviour
 			coll.gameObject.tag == "Enemy_Dragon_Ice" ||
 			coll.gameObject.tag == "Enemy_Dragon_Poison" ||
 			coll.gameObject.tag == "Enemy_Dragon_Earth" ||
+			coll.gameObject.tag == "Enemy_Dragon_Lightning" ||
 			coll.gameObject.tag == "Enemy_Boss_Samurai" ||
 			coll.gameObject.tag == "Enemy_Boss_Diablo" ||
 			coll.gameObject.tag == "Enemy_Boss_IceQueen" ||
@@ -716,6 +717,7 @@ public class NinjaController : MonoBehaviour
 			coll.gameObject.tag == "Enemy_Dragon_Ice" ||
 			coll.gameObject.tag == "Enemy_Dragon_Poison" ||
 			coll.gameObject.tag == "Enemy_Dragon_Earth" ||
+			coll.gameObject.tag == "Enemy_Dragon_Lightning" ||
 			coll.gameObject.tag == "Enemy_Boss_Samurai" ||
 			coll.gameObject.tag == "Enemy_Boss_Diablo" ||
 			coll.gameObject.tag == "Enemy_Boss_IceQueen" ||
