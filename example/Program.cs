@@ -38,7 +38,7 @@ public static class Program
 
     static void Run(string[] w)
     {
-        if (w[0] == "wait" && w.Length > 1) { Scenes.Wait(float.Parse(w[1])); return; }
+        if (w[0] == "wait" && w.Length > 1) { Scenes.Wait(float.Parse(w[1], System.Globalization.CultureInfo.InvariantCulture)); return; }
         if (w[0] == "show" && w.Length > 1) { Show(w[1]); return; }
         if ((w[0] == "touch" || w[0] == "leave") && w.Length > 2)
         {

@@ -224,6 +224,7 @@ public class DiabloController : MonoBehaviour {
 	private void moveGuard()
 	{
 		xDirection = 0.25f;
+		CancelInvoke("moveChangeDirection");
 		Invoke("moveChangeDirection",myInfo.guardTime);
 	}
 	private void moveChangeDirection()
@@ -385,6 +386,7 @@ public class DiabloController : MonoBehaviour {
 		if(hp==0)
 		{
 			die();
+			return;
 		}
 		if(damageStack>=5)
 		{
@@ -449,6 +451,7 @@ public class DiabloController : MonoBehaviour {
 		if(coll.gameObject.tag=="CanBeGround")
 		{
 			myGround=coll.gameObject;
+			xMax=0; // measured again on this ground
 		}
 	}
 

@@ -317,6 +317,7 @@ public class DragonController : MonoBehaviour {
 	private void moveGuard()
 	{
 		xDirection = 0.5f;
+		CancelInvoke("moveChangeDirection");
 		Invoke("moveChangeDirection",5);
 	}
 	private void moveChangeDirection()

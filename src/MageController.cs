@@ -208,6 +208,7 @@ public class MageController : MonoBehaviour
 	private void moveGuard()
 	{
 		xDirection = 0.5f;
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", myInfo.guardTime);
 	}
 
@@ -426,6 +427,7 @@ public class MageController : MonoBehaviour
 	void OnCollisionEnter2D(Collision2D coll) {
 		if (coll.gameObject.tag == "CanBeGround") {
 			myGround = coll.gameObject;
+			xMax = 0; // measured again on this ground
 		}
 	}
 }

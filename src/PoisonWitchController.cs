@@ -228,6 +228,7 @@ public class PoisonWitchController : MonoBehaviour
 	private void moveGuard()
 	{
 		xDirection = 0.25f;
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", myInfo.guardTime);
 	}
 
@@ -404,6 +405,7 @@ public class PoisonWitchController : MonoBehaviour
 
 		if (hp == 0) {
 			die ();	
+			return;
 		}
 
 		if (damageStack >= 5) {
@@ -469,6 +471,7 @@ public class PoisonWitchController : MonoBehaviour
 	void OnCollisionEnter2D(Collision2D coll) {
 		if (coll.gameObject.tag == "CanBeGround") {
 			myGround = coll.gameObject;
+			xMax = 0; // measured again on this ground
 		}
 	}
 }

@@ -104,6 +104,12 @@ public class EnemyTests : Host
         Program.Contact(Find("MeleeAttack"), demon.gameObject, true);
         Get<Console>("Console").attack();
         Assert.Equal(demon.maxhp - 5, demon.hp);
+        // A second enemy in reach stays the target when the first leaves.
+        var other = Spawn("enemyPrefab", 41).GetComponent<EnemyBoxController>();
+        Program.Contact(Find("MeleeAttack"), other.gameObject, true);
+        Program.Contact(Find("MeleeAttack"), demon.gameObject, false);
+        Get<Console>("Console").attack();
+        Assert.Equal(other.maxhp - 3, other.hp);
         Scenes.Wait(0.12f);
         Hit(Shuriken(99), demon.gameObject);
         Assert.True(demon.isDead);
@@ -199,6 +205,11 @@ public class EnemyTests : Host
             Assert.Equal(0, game.player.GetComponent<NinjaController>().xDirection);
             Scenes.Wait(0.02f);
             Assert.False(shuriken, field);
+            var sword = game.player.GetComponent<NinjaController>().sword;
+            Program.Contact(sword, dragon.gameObject, true);
+            int hits = dragon.takeDamageStack;
+            sword.GetComponent<SwordController>().startAttact();
+            Assert.Equal(hits + 1, dragon.takeDamageStack);
         }
     }
 
@@ -237,6 +248,7 @@ public class EnemyTests : Host
             var controller = boss.GetComponents<MonoBehaviour>().First(c => c.GetType().GetField("maxhp") != null);
             Assert.Equal(hp, (int)controller.GetType().GetField("maxhp").GetValue(controller));
             game.player.transform.position = boss.transform.position + new Vector3(-3, 0, 0);
+            UnityEngine.Random.InitState(7); // the attack's kind is drawn at random
             foreach (var hand in new[] { "Hand", "HandLeft" })
                 Find(name.Replace("(Clone)", "") + hand).GetComponent<HandSkillController>()?.weaponBossAttack();
             Assert.True(Spawned(shot, 5), name);

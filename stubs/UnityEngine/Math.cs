@@ -68,6 +68,7 @@ namespace UnityEngine
         public static float Pow(float f, float p) => (float)System.Math.Pow(f, p);
         public static int FloorToInt(float f) => (int)System.Math.Floor(f);
         public static float Max(float a, float b) => System.Math.Max(a, b);
+        public static float Min(float a, float b) => System.Math.Min(a, b);
     }
 
     public static class Random

@@ -244,6 +244,7 @@ public class ArcherBoxController : MonoBehaviour
     void moveGuard()
     {
         xDirection = 0.5f;
+        CancelInvoke("moveChangeDirection");
         Invoke("moveChangeDirection", myInfo.guardTime);
     }
 
@@ -482,6 +483,7 @@ public class ArcherBoxController : MonoBehaviour
         if (coll.gameObject.tag == "CanBeGround")
         {
             myGround = coll.gameObject;
+            xMax = 0; // measured again on this ground
         }
     }
 

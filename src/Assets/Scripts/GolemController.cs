@@ -70,6 +70,7 @@ public class GolemController : MonoBehaviour
     {
         //declare
         isDead = false;
+        float startDirection = xDirection; // a golem's minions are given their way before Start
 
         gameControl = GameObject.FindGameObjectWithTag("GameControl");
         moveForce = 50f;
@@ -77,6 +78,7 @@ public class GolemController : MonoBehaviour
         jumpForce = 520f;
         playerInitStat();
         moveGuard();
+        if (startDirection != 0) { xDirection = startDirection; }
         startFindPlayer();
     }
 
@@ -226,6 +228,7 @@ public class GolemController : MonoBehaviour
     {
         xDirection = 0.5f;
         //move change direction every changeTime
+        CancelInvoke("moveChangeDirection");
         Invoke("moveChangeDirection", myInfo.guardTime);
 
     }
@@ -470,6 +473,7 @@ public class GolemController : MonoBehaviour
         if (coll.gameObject.tag == "CanBeGround")
         {
             myGround = coll.gameObject;
+            xMax = 0; // measured again on this ground
         }
 
     }

@@ -84,7 +84,7 @@ public class GroundManager : MonoBehaviour
     {
         int level = int.Parse(SceneManager.GetActiveScene().name);
         thisLevel = level;
-        groundNumber = number;
+        if (!isChildren) { groundNumber = number; } // a child keeps the number its parent gave it
 
         groundSizeX = gameObject.GetComponent<Renderer>().bounds.size.x;
         if (groundSizeX >= 16)
@@ -114,7 +114,7 @@ public class GroundManager : MonoBehaviour
         else
         {
             isParent = true;
-            hasTree = false;
+            hasTree = extra;
         }
 
         if (hasTree)

@@ -223,6 +223,7 @@ public class IceQueenController : MonoBehaviour
     {
         xDirection = 0.25f;
         //move change direction every changeTime
+        CancelInvoke("moveChangeDirection");
         Invoke("moveChangeDirection", myInfo.guardTime);
 
     }
@@ -438,6 +439,7 @@ public class IceQueenController : MonoBehaviour
         if (hp == 0)
         {
             die();
+            return;
         }
 
         //ON shield
@@ -525,6 +527,7 @@ public class IceQueenController : MonoBehaviour
         if (coll.gameObject.tag == "CanBeGround")
         {
             myGround = coll.gameObject;
+            xMax = 0; // measured again on this ground
         }
 
     }

@@ -85,7 +85,9 @@ public class MeleeAttackController : MonoBehaviour {
 	void OnTriggerExit2D(Collider2D other){
 		if (isPlayer) {
 			if (other.tag == "Enemy" || other.tag == "Enemy_Giant" || other.tag == "Enemy_Archer" ||  other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Witch" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Dragon_Lightning" || other.tag == "Enemy_Boss_Samurai" || other.tag == "Enemy_Boss_Diablo" || other.tag == "Enemy_Boss_IceQueen" || other.tag == "Enemy_Boss_PoisonWitch" || other.tag == "Enemy_Boss_Zeus") {
-				targetOn = null;
+				if (targetOn == other.gameObject) {
+					targetOn = null;
+				}
 				Debug.Log ("Disconnect him");
 			}
 		} else {

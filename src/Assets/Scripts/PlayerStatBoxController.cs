@@ -25,7 +25,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.hp + "";
             int nextvalue = info.hp + 3;
             next.text = nextvalue + "";
-            int gold = (int)Mathf.Pow(2, level) * 25;
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
             if (gold > 400) {
                 gold = 400;
             }
@@ -38,7 +38,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             statName.text = "Mana";
             current.text = info.mana + "";
             int nextvalue = info.mana + 2;
-            int gold = (int)Mathf.Pow(2, level) * 25;
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
             if (gold > 400) {
                 gold = 400;
             }
@@ -52,7 +52,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             statName.text = "Melee Attack ( Level " + (level + 1) + " )";
             current.text = info.damageMelee + "";
             int nextvalue = info.damageMelee + 1;
-            int gold = (int)Mathf.Pow(2, level) * 25;
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
             if (gold > 400) {
                 gold = 400;
             }
@@ -67,7 +67,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.damageBlast + "";
             int nextvalue = info.damageBlast + 2;
             int gold = (int)Mathf.Pow(2, level) * 50;
-            gold = (int)Mathf.Pow(2, level) * 50;
+            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 50, 800);
             if (gold > 800) {
                 gold = 800;
             }
@@ -82,7 +82,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.invisibleTime + "";
             float nextvalue = info.invisibleTime + 0.5f;
             int gold = (int)Mathf.Pow(2, level) * 100;
-            gold = (int)Mathf.Pow(2, level) * 100;
+            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
             if (gold > 800) {
                 gold = 800;
             }
@@ -97,7 +97,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.shieldTime + "";
             float nextvalue = info.shieldTime + 0.5f;
             int gold = (int)Mathf.Pow(2, level) * 100;
-            gold = (int)Mathf.Pow(2, level) * 100;
+            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
             if (gold > 800) {
                 gold = 800;
             }
@@ -115,7 +115,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 1) { //hp
             upgradeKey = "PlayerHP";
             curLevel = PlayerPrefs.GetInt("PlayerHP");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 25;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
             if (goldToUpgrade > 400) {
                 goldToUpgrade = 400;
             }
@@ -124,7 +124,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 2) { //mana
             upgradeKey = "PlayerMana";
             curLevel = PlayerPrefs.GetInt("PlayerMana");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 25;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
             if (goldToUpgrade > 400) {
                 goldToUpgrade = 400;
             }
@@ -133,7 +133,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 3) { //damage
             upgradeKey = "PlayerDamage";
             curLevel = PlayerPrefs.GetInt("PlayerDamage");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 25;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
             if (goldToUpgrade > 400) {
                 goldToUpgrade = 400;
             }
@@ -142,7 +142,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 5) { //skill damage
             upgradeKey = "PlayerBlast";
             curLevel = PlayerPrefs.GetInt("PlayerBlast");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 50;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 50, 800);
             if (goldToUpgrade > 800) {
                 goldToUpgrade = 800;
             }
@@ -151,7 +151,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 6) { //invisible
             upgradeKey = "PlayerInvisible";
             curLevel = PlayerPrefs.GetInt("PlayerInvisible");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 100;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 100, 800);
             if (goldToUpgrade > 800) {
                 goldToUpgrade = 800;
             }
@@ -160,7 +160,7 @@ public class PlayerStatBoxController : MonoBehaviour {
         if (mytype == 7) { //shield
             upgradeKey = "PlayerShield";
             curLevel = PlayerPrefs.GetInt("PlayerShield");
-            goldToUpgrade = (int)Mathf.Pow(2, curLevel) * 100;
+            goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 100, 800);
             if (goldToUpgrade > 800) {
                 goldToUpgrade = 800;
             }

@@ -193,6 +193,7 @@ public class SamuraiController : MonoBehaviour {
 			xDirection = 0.5f;
 		else
 			xDirection = -0.5f;
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", 3f);
 	}
 
@@ -333,6 +334,7 @@ public class SamuraiController : MonoBehaviour {
 
 		if (this.hp == 0) {
 			die ();
+			return;
 		}
 
 
@@ -406,6 +408,7 @@ public class SamuraiController : MonoBehaviour {
 		if(coll.gameObject.tag == "CanBeGround")
 		{
             myGround = coll.gameObject;
+            xMax = 0; // measured again on this ground
         }
 	}
 

@@ -38,7 +38,7 @@ public class SwordController : MonoBehaviour {
 			if (targetOn.tag == "Enemy_Witch") {
 				targetOn.GetComponent<WitchController> ().takeDamage (damage);
 			}
-			if (targetOn.tag == "Enemy_Dragon_Fire" || targetOn.tag == "Enemy_Dragon_Earth" || targetOn.tag == "Enemy_Dragon_Poison" || targetOn.tag == "Enemy_Dragon_Ice") {
+			if (targetOn.tag == "Enemy_Dragon_Fire" || targetOn.tag == "Enemy_Dragon_Earth" || targetOn.tag == "Enemy_Dragon_Poison" || targetOn.tag == "Enemy_Dragon_Ice" || targetOn.tag == "Enemy_Dragon_Lightning") {
 				targetOn.GetComponent<DragonController> ().takeDamage (damage);
 			}
 			if (targetOn.tag == "Enemy_Boss_Samurai") {
@@ -61,12 +61,12 @@ public class SwordController : MonoBehaviour {
 	
 	}
 	void OnTriggerEnter2D(Collider2D other){
-		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Witch" || other.tag == "Player" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Boss_Samurai") {
+		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Witch" || other.tag == "Player" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Dragon_Lightning" || other.tag == "Enemy_Boss_Samurai") {
 			targetOn = other.gameObject;
 		}
 	}
 	void OnTriggerExit2D(Collider2D other){
-		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Witch" || other.tag == "Player" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Boss_Samurai") {
+		if (other.tag == "Enemy" || other.tag == "Enemy_Archer" || other.tag == "Enemy_Golem" || other.tag == "Enemy_Golem_Mini" || other.tag == "Enemy_Mage" || other.tag == "Enemy_Witch" || other.tag == "Player" || other.tag == "Enemy_Dragon_Earth" || other.tag == "Enemy_Dragon_Fire" || other.tag == "Enemy_Dragon_Poison" || other.tag == "Enemy_Dragon_Ice" || other.tag == "Enemy_Dragon_Lightning" || other.tag == "Enemy_Boss_Samurai") {
 			if (targetOn == other.gameObject) {
 				targetOn = null;
 			}

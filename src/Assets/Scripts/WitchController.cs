@@ -176,6 +176,7 @@ public class WitchController : MonoBehaviour {
 
 	private void moveGuard () {
 		xDirection = 0.25f;
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", myInfo.guardTime);
 	}
 
@@ -377,6 +378,7 @@ public class WitchController : MonoBehaviour {
 		if(coll.gameObject.tag == "CanBeGround")
 		{
             myGround = coll.gameObject;
+            xMax = 0; // measured again on this ground
         }
 	}
 }

@@ -173,6 +173,7 @@ public class EnemyBoxController : MonoBehaviour {
 		} else {
 			xDirection = - 0.5f;
 		}
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", myInfo.guardTime);
 	}
 	private void moveChangeDirection(){
@@ -352,6 +353,7 @@ public class EnemyBoxController : MonoBehaviour {
 		// has just encountered a MyPlatform
 		if (coll.gameObject.tag == "CanBeGround") {
 			myGround = coll.gameObject; // this is my platform
+			xMax = 0; // measured again on this ground
 		}
 	}
 }

@@ -186,6 +186,7 @@ public class GiantController : MonoBehaviour {
 		} else {
 			xDirection = - 0.3f;
 		}
+		CancelInvoke ("moveChangeDirection");
 		Invoke ("moveChangeDirection", 4);
 	}
 	private void moveChangeDirection(){
@@ -349,6 +350,7 @@ public class GiantController : MonoBehaviour {
 		// has just encountered a MyPlatform
 		if (coll.gameObject.tag == "CanBeGround") {
 			myGround = coll.gameObject; // this is my platform
+			xMax = 0; // measured again on this ground
 		}
 	}
 }

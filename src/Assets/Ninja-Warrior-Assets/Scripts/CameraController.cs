@@ -90,7 +90,7 @@ public class CameraController : MonoBehaviour
 			{
 				destination.y = limitPosMin.y;
 			}
-			transform.position = Vector3.SmoothDamp(transform.position, destination, ref velocity, dampTime * Time.deltaTime);
+			transform.position = Vector3.SmoothDamp(transform.position, destination, ref velocity, dampTime);
 		}
 	}
 }

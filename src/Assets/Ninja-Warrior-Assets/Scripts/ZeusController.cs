@@ -239,6 +239,7 @@ public class ZeusController : MonoBehaviour {
 		{
 			xDirection = -0.5f;
 		}
+		CancelInvoke("moveChangeDirection");
 		Invoke("moveChangeDirection",3);
 	}
 
@@ -401,6 +402,7 @@ public class ZeusController : MonoBehaviour {
 		if(hp == 0)
 		{
 			die();
+			return;
 		}
 
 		if(damageStack >= 5)
@@ -482,6 +484,7 @@ public class ZeusController : MonoBehaviour {
 		if(coll.gameObject.tag == "CanBeGround")
 		{
 			myGround = coll.gameObject;
+			xMax = 0; // measured again on this ground
 		}
 	}
 }

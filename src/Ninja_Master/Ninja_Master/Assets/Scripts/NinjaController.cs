@@ -140,11 +140,13 @@ public class NinjaController : MonoBehaviour
 	}
 	public void beFreezze(){
 		beCameFrog = true;
+		isFreezze = true;
 		iceIcon.SetActive (true);
 		Invoke ("freezzeEnd", 1.5f);
 	}
 	public void freezzeEnd(){
-		beCameFrog = false;
+		isFreezze = false;
+		beCameFrog = frog.activeSelf; // still a frog
 		iceIcon.SetActive (false);
 	}
 	public void beFrog(){
@@ -160,7 +162,7 @@ public class NinjaController : MonoBehaviour
 		Invoke ("beFrogEnd", 2.5f);
 	}
 	public void beFrogEnd(){
-		beCameFrog = false;
+		beCameFrog = isFreezze; // still frozen
 		Color normalColor = new Color (1, 1, 1, 1);
 		headSprite.GetComponent<Renderer> ().material.color = normalColor;
 		legSprite.GetComponent<Renderer> ().material.color = normalColor;
@@ -187,6 +189,7 @@ public class NinjaController : MonoBehaviour
 		animHandSword.GetComponent <Renderer>().material.color = invisibleColor;
 		bodySprite.GetComponent <Renderer>().material.color = invisibleColor;
 		sword.GetComponent <Renderer>().material.color = invisibleColor;
+		CancelInvoke ("endInvisible");
 		Invoke ("endInvisible", myInfo.invisibleTime);
 		mana = mana -3;
 		gameControl.GetComponent<GameNinjaController> ().updatePlayerStat ();
@@ -212,6 +215,7 @@ public class NinjaController : MonoBehaviour
 		poisonStack = 0; //clear poison
 		isShield = true;
 		shield.SetActive (true);
+		CancelInvoke ("endShield");
 		Invoke ("endShield", myInfo.shieldTime);
 		mana = mana -3;
 		gameControl.GetComponent<GameNinjaController> ().updatePlayerStat ();
@@ -223,15 +227,15 @@ public class NinjaController : MonoBehaviour
 	}
 
 	public void airBlade(){
-		if (GameObject.FindGameObjectWithTag ("SoundManager") != null) {
-			GameObject.FindGameObjectWithTag ("SoundManager").GetComponent<SoundEffectController> ().playMagicSound();
-		}
 		if (beCameFrog)
 			return;
 		if (isDead)
 			return;
 		if (mana < 5)
 			return;
+		if (GameObject.FindGameObjectWithTag ("SoundManager") != null) {
+			GameObject.FindGameObjectWithTag ("SoundManager").GetComponent<SoundEffectController> ().playMagicSound();
+		}
 		animHandSword.SetTrigger ("Attack");
 		sword.GetComponent<SwordController> ().goBlast ();
 		WeaponController weaponController = weapon.GetComponent<WeaponController> ();
@@ -476,7 +480,7 @@ public class NinjaController : MonoBehaviour
 			}
 		}
 		// Single collider
-		if(other.tag == "EnemyArrow" && !isShield){
+		if(other.tag == "EnemyArrow" && !isShield && !isDead){
 			int d = other.GetComponent<ArrowController>().damage;
 			int level = gameControl.GetComponent<GameNinjaController> ().thisLevel;
 			if(level > 40){
@@ -517,7 +521,7 @@ public class NinjaController : MonoBehaviour
 				}
 			}
 		}
-		if(other.tag == "EnemyFireBall" && !isShield){
+		if(other.tag == "EnemyFireBall" && !isShield && !isDead){
 			int d = other.GetComponent<FireBoldController>().damage;
 			int level = gameControl.GetComponent<GameNinjaController> ().thisLevel;
 			if(level > 40){
@@ -576,7 +580,7 @@ public class NinjaController : MonoBehaviour
 			}
 			poisonStack = d;
 		}
-		if(other.tag == "DragonBall" && !isShield && other.gameObject != dragonBallTake){
+		if(other.tag == "DragonBall" && !isShield && !isDead && other.gameObject != dragonBallTake){
 			dragonBallTake = other.gameObject;
 			int d = other.GetComponent<DragonBallController>().damage + Mathf.FloorToInt(gameControl.GetComponent<GameNinjaController> ().thisLevel / 5f);
 			Debug.Log ("Take damage " + d);
@@ -623,6 +627,8 @@ public class NinjaController : MonoBehaviour
 		if(other.tag == "WitchBold" && !isShield && !beCameFrog && !isDead && !isShield){
 			int d = 2;
 			hp = hp - d;
+			if (hp <= 0)
+				hp = 0;
 			gameControl.GetComponent<GameNinjaController> ().showMautruPlayer(d);
 			gameControl.GetComponent<GameNinjaController> ().updatePlayerStat ();
 			if (hp > 0) {
