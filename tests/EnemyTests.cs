@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J13 common enemies, J14 flowers, J15 dragons, J16 bosses.
+// Common enemies, flowers, dragons, bosses.
 public class EnemyTests : Host
 {
     GameNinjaController game;

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J1 home and sound, J2 level select and progress, J3 upgrades, J5 free gold.
+// Home and sound, level select and progress, upgrades, free gold.
 public class HomeTests : Host
 {
     static int Clicks() => Get<AudioSource>("SoundManager").played.Count;

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The start (issue 3), J7 generation, J8 level flow, J9 finish, game over and revival, J19 camera and look.
+// The start, generation, level flow, finish, game over and revival, camera and look.
 public class LevelTests : Host
 {
     static GameNinjaController Play(int level)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J10 moves and skills, J11 pickups, checkpoints, key and lock, J12 hurt and status effects, J20 sound effects.
+// Moves and skills, pickups, checkpoints, key and lock, hurt and status effects, sound effects.
 public class NinjaTests : Host
 {
     GameNinjaController game;

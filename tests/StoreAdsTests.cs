@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// J4 store and in-app purchases, J6 ads.
+// Store and in-app purchases, ads.
 public class StoreAdsTests : Host
 {
     static Purchaser OpenStore()

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J17 moving traps and platforms, J18 effects.
+// Moving traps and platforms, effects.
 public class WorldTests : Host
 {
     GameNinjaController game;
