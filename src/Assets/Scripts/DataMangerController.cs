@@ -117,8 +117,8 @@ public class DataMangerController : MonoBehaviour  {
 
         }
 
-        float damageLevel = 1+((float)level / 10f);
-        float hpLevel = 1 + ((float)level / 8f);
+        float damageLevel = 1+(level / 10f);
+        float hpLevel = 1 + (level / 8f);
 
         info.hp = Mathf.FloorToInt(info.hp * hpLevel);
         info.damage = Mathf.FloorToInt(info.damage * damageLevel);

@@ -26,9 +26,6 @@ public class PlayerStatBoxController : MonoBehaviour {
             int nextvalue = info.hp + 3;
             next.text = nextvalue + "";
             int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
-            if (gold > 400) {
-                gold = 400;
-            }
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             statType.text = string.Empty;
         }
@@ -39,9 +36,6 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.mana + "";
             int nextvalue = info.mana + 2;
             int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
-            if (gold > 400) {
-                gold = 400;
-            }
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             next.text = nextvalue + "";
             statType.text = string.Empty;
@@ -53,9 +47,6 @@ public class PlayerStatBoxController : MonoBehaviour {
             current.text = info.damageMelee + "";
             int nextvalue = info.damageMelee + 1;
             int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 25, 400);
-            if (gold > 400) {
-                gold = 400;
-            }
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             next.text = nextvalue + "";
             statType.text = "Damage";
@@ -66,11 +57,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             statName.text = "Blast" + "( Level " + (level + 1) + " )";
             current.text = info.damageBlast + "";
             int nextvalue = info.damageBlast + 2;
-            int gold = (int)Mathf.Pow(2, level) * 50;
-            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 50, 800);
-            if (gold > 800) {
-                gold = 800;
-            }
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 50, 800);
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             next.text = nextvalue + "";
             statType.text = "Damage";
@@ -81,11 +68,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             statName.text = "Invisible" + "( Level " + (level + 1) + " )";
             current.text = info.invisibleTime + "";
             float nextvalue = info.invisibleTime + 0.5f;
-            int gold = (int)Mathf.Pow(2, level) * 100;
-            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
-            if (gold > 800) {
-                gold = 800;
-            }
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             next.text = nextvalue + "";
             statType.text = "Duration (s)";
@@ -96,11 +79,7 @@ public class PlayerStatBoxController : MonoBehaviour {
             statName.text = "Shield" + "( Level " + (level + 1) + " )";
             current.text = info.shieldTime + "";
             float nextvalue = info.shieldTime + 0.5f;
-            int gold = (int)Mathf.Pow(2, level) * 100;
-            gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
-            if (gold > 800) {
-                gold = 800;
-            }
+            int gold = (int)Mathf.Min(Mathf.Pow(2, level) * 100, 800);
             upgrade.GetComponentInChildren<Text>().text = gold + "";
             next.text = nextvalue + "";
             statType.text = "Duration (s)";
@@ -116,54 +95,36 @@ public class PlayerStatBoxController : MonoBehaviour {
             upgradeKey = "PlayerHP";
             curLevel = PlayerPrefs.GetInt("PlayerHP");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
-            if (goldToUpgrade > 400) {
-                goldToUpgrade = 400;
-            }
         }
 
         if (mytype == 2) { //mana
             upgradeKey = "PlayerMana";
             curLevel = PlayerPrefs.GetInt("PlayerMana");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
-            if (goldToUpgrade > 400) {
-                goldToUpgrade = 400;
-            }
         }
 
         if (mytype == 3) { //damage
             upgradeKey = "PlayerDamage";
             curLevel = PlayerPrefs.GetInt("PlayerDamage");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 25, 400);
-            if (goldToUpgrade > 400) {
-                goldToUpgrade = 400;
-            }
         }
 
         if (mytype == 5) { //skill damage
             upgradeKey = "PlayerBlast";
             curLevel = PlayerPrefs.GetInt("PlayerBlast");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 50, 800);
-            if (goldToUpgrade > 800) {
-                goldToUpgrade = 800;
-            }
         }
 
         if (mytype == 6) { //invisible
             upgradeKey = "PlayerInvisible";
             curLevel = PlayerPrefs.GetInt("PlayerInvisible");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 100, 800);
-            if (goldToUpgrade > 800) {
-                goldToUpgrade = 800;
-            }
         }
 
         if (mytype == 7) { //shield
             upgradeKey = "PlayerShield";
             curLevel = PlayerPrefs.GetInt("PlayerShield");
             goldToUpgrade = (int)Mathf.Min(Mathf.Pow(2, curLevel) * 100, 800);
-            if (goldToUpgrade > 800) {
-                goldToUpgrade = 800;
-            }
         }
 
         if (goldToUpgrade <= currentGold) {

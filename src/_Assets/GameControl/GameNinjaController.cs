@@ -235,7 +235,7 @@ public class GameNinjaController : MonoBehaviour {
         
         player.GetComponent<NinjaController>().xDirection = 0;
 
-        gameStat = 4; // ninjastat = 4 gameover
+        gameStat = GameStat.FINISH; // game over
 
         gameOverCanvas.enabled = true;
 

@@ -366,7 +366,7 @@ public class NinjaController : MonoBehaviour
 			return;
 		if (isShield)
 			return;
-		float pushForce = 10f + ((float)damage);
+		float pushForce = 10f + damage;
 		if (pushForce > 5f)
 			pushForce = 5f;
 		takeDamageEnable = false;
