@@ -250,12 +250,12 @@ public class MageController : MonoBehaviour
 		float v = xDirection;
 		if(isDead){return;}
 
-		Vector3 vN = new Vector3 (v * Time.deltaTime * 2, 0 , 0);
+		Vector3 movement = new Vector3 (v * Time.deltaTime * 2, 0 , 0);
 
 		if (grounded) {
-			transform.position += vN;
+			transform.position += movement;
 		} else {
-			transform.position += vN * 1.2f;
+			transform.position += movement * 1.2f;
 		}
 		
 		if(grounded)
@@ -335,23 +335,23 @@ public class MageController : MonoBehaviour
 
 		if (facingRight == false) 
 		{
-			Vector3 tnew = hpBar.transform.localScale;
-			tnew.x *= -1;
-			hpBar.transform.localScale = tnew;
+			Vector3 hpScale = hpBar.transform.localScale;
+			hpScale.x *= -1;
+			hpBar.transform.localScale = hpScale;
 
-			Vector3 tnewPos = hpBar.transform.localPosition;
-			tnewPos.x = 0.58f;
-			hpBar.transform.localPosition = tnewPos;
+			Vector3 hpPos = hpBar.transform.localPosition;
+			hpPos.x = 0.58f;
+			hpBar.transform.localPosition = hpPos;
 		}
 		else
 		{
-			Vector3 tnew = hpBar.transform.localScale;
-			tnew.x = 3.14f;
-			hpBar.transform.localScale = tnew;
+			Vector3 hpScale = hpBar.transform.localScale;
+			hpScale.x = 3.14f;
+			hpBar.transform.localScale = hpScale;
 
-			Vector3 tnewPos = hpBar.transform.localPosition;
-			tnewPos.x = -0.38f;
-			hpBar.transform.localPosition = tnewPos;
+			Vector3 hpPos = hpBar.transform.localPosition;
+			hpPos.x = -0.38f;
+			hpBar.transform.localPosition = hpPos;
 		}
 	}
 

@@ -270,12 +270,12 @@ public class PoisonWitchController : MonoBehaviour
 		float v = xDirection;
 		if(isDead){return;}
 
-		Vector3 vN = new Vector3 (v * Time.deltaTime * 2, 0 , 0);
+		Vector3 movement = new Vector3 (v * Time.deltaTime * 2, 0 , 0);
 
 		if (grounded) {
-			transform.position += vN;
+			transform.position += movement;
 		} else {
-			transform.position += vN * 1.2f;
+			transform.position += movement * 1.2f;
 		}
 		
 		if(grounded)
@@ -355,23 +355,23 @@ public class PoisonWitchController : MonoBehaviour
 
 		if (facingRight == false) 
 		{
-			Vector3 tnew = hpBar.transform.localScale;
-			tnew.x *= -1;
-			hpBar.transform.localScale = tnew;
+			Vector3 hpScale = hpBar.transform.localScale;
+			hpScale.x *= -1;
+			hpBar.transform.localScale = hpScale;
 
-			Vector3 tnewPos = hpBar.transform.localPosition;
-			tnewPos.x = 1.1f;
-			hpBar.transform.localPosition = tnewPos;
+			Vector3 hpPos = hpBar.transform.localPosition;
+			hpPos.x = 1.1f;
+			hpBar.transform.localPosition = hpPos;
 		}
 		else
 		{
-			Vector3 tnew = hpBar.transform.localScale;
-			tnew.x = 6.48f;
-			hpBar.transform.localScale = tnew;
+			Vector3 hpScale = hpBar.transform.localScale;
+			hpScale.x = 6.48f;
+			hpBar.transform.localScale = hpScale;
 
-			Vector3 tnewPos = hpBar.transform.localPosition;
-			tnewPos.x = -0.8f;
-			hpBar.transform.localPosition = tnewPos;
+			Vector3 hpPos = hpBar.transform.localPosition;
+			hpPos.x = -0.8f;
+			hpBar.transform.localPosition = hpPos;
 		}
 
 		weapon1.GetComponent<BossWeaponController> ().directionRight = facingRight;

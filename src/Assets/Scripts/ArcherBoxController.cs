@@ -296,14 +296,14 @@ public class ArcherBoxController : MonoBehaviour
         {
             return;
         }
-        Vector3 xx = new Vector3(h * 2 * Time.deltaTime, 0, 0);
+        Vector3 movement = new Vector3(h * 2 * Time.deltaTime, 0, 0);
         if (grounded)
         {
-            transform.position += xx;
+            transform.position += movement;
         }
         else
         {
-            transform.position += xx * 1.2f;
+            transform.position += movement * 1.2f;
         }
 
         if (grounded)
@@ -389,9 +389,9 @@ public class ArcherBoxController : MonoBehaviour
             theScale2.x *= -1;
             hpBar.transform.localScale = theScale2;
 
-            Vector3 xx = hpBar.transform.localPosition;
-            xx.x = 0.58f;
-            hpBar.transform.localPosition = xx;
+            Vector3 hpPos = hpBar.transform.localPosition;
+            hpPos.x = 0.58f;
+            hpBar.transform.localPosition = hpPos;
         }
         else
         {
@@ -399,9 +399,9 @@ public class ArcherBoxController : MonoBehaviour
             theScale2.x = 3.14f;
             hpBar.transform.localScale = theScale2;
 
-            Vector3 xx = hpBar.transform.localPosition;
-            xx.x = -0.38f;
-            hpBar.transform.localPosition = xx;
+            Vector3 hpPos = hpBar.transform.localPosition;
+            hpPos.x = -0.38f;
+            hpBar.transform.localPosition = hpPos;
         }
 
     }

@@ -29,25 +29,25 @@ public class BossDieController : MonoBehaviour {
 
     public void bossexplose()
     {
-        Vector3 xxpos = bodySprite.transform.position;
-        float xx = Random.Range(-1.0f, 0.1f);
-        float yy = Random.Range(-2f, 2f);
+        Vector3 effectPos = bodySprite.transform.position;
+        float dx = Random.Range(-1.0f, 0.1f);
+        float dy = Random.Range(-2f, 2f);
 
-        xxpos.x = xxpos.x + xx;
-        xxpos.y = xxpos.y + yy;
+        effectPos.x = effectPos.x + dx;
+        effectPos.y = effectPos.y + dy;
 
-        gameObject.GetComponent<ExploseEffectController>().createEffectTypeInPosition(314, xxpos);
+        gameObject.GetComponent<ExploseEffectController>().createEffectTypeInPosition(314, effectPos);
 
 
         bossGround.GetComponent<BossGroundController>().enableNextBlock();
 
         float time = 0.1f;
 
-        Vector3 xxpos2 = bodySprite.transform.position;
-        xxpos2.x = xxpos2.x + 0.3f;
-        xxpos2.y = xxpos2.y - 0.2f;
-        GameObject xpose = (GameObject)Instantiate(explosePrefab, xxpos2, Quaternion.identity);
-        xpose.GetComponent<ExploseLightController>().getTypeAndAnim(myType);
+        Vector3 lightPos = bodySprite.transform.position;
+        lightPos.x = lightPos.x + 0.3f;
+        lightPos.y = lightPos.y - 0.2f;
+        GameObject exploseLight = (GameObject)Instantiate(explosePrefab, lightPos, Quaternion.identity);
+        exploseLight.GetComponent<ExploseLightController>().getTypeAndAnim(myType);
 
         for (int i = 0; i < 4; i++ )
         {
@@ -58,13 +58,13 @@ public class BossDieController : MonoBehaviour {
 
     public void createExploseWithType()
     {
-        Vector3 xxpos2 = bodySprite.transform.position;
-        float xx = Random.Range(-1.0f, 0.1f);
-        float yy = Random.Range(-2f, 2f);
+        Vector3 effectPos = bodySprite.transform.position;
+        float dx = Random.Range(-1.0f, 0.1f);
+        float dy = Random.Range(-2f, 2f);
 
-        xxpos2.x = xxpos2.x + xx;
-        xxpos2.y = xxpos2.y + yy;
-        gameObject.GetComponent<ExploseEffectController>().createEffectTypeInPosition(myType, xxpos2);
+        effectPos.x = effectPos.x + dx;
+        effectPos.y = effectPos.y + dy;
+        gameObject.GetComponent<ExploseEffectController>().createEffectTypeInPosition(myType, effectPos);
     }
 
     public void removeBoss()

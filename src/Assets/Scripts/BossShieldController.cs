@@ -17,39 +17,39 @@ public class BossShieldController : MonoBehaviour
     public void activeShield(bool facingRight)
     {
         isShield = true;
-        Vector3 xx = gameObject.transform.position;
+        Vector3 shieldPos = gameObject.transform.position;
 
-        float lrr = 1;
+        float direction = 1;
         if (facingRight)
         {
-            lrr = 1.0f;
+            direction = 1.0f;
         }
         else
         {
-            lrr = -1.0f;
+            direction = -1.0f;
         }
 
         if(gameObject.tag == "Enemy_Boss_Diablo")
         {
-            xx.y = xx.y + 1.1f;
-            xx.x = xx.x + 0.7f * lrr;
+            shieldPos.y = shieldPos.y + 1.1f;
+            shieldPos.x = shieldPos.x + 0.7f * direction;
         }
 
         if (gameObject.tag == "Enemy_Boss_Samurai" ||
             gameObject.tag == "Enemy_Boss_Zeus")
         {
-            xx.y = xx.y + 0.5f;
+            shieldPos.y = shieldPos.y + 0.5f;
         }
 
         if (gameObject.tag == "Enemy_Boss_IceQueen" ||
             gameObject.tag == "Enemy_Boss_PoisonWitch")
         {
-            xx.y = xx.y + 1f;
-            xx.x = xx.x + 0.3f * lrr;
+            shieldPos.y = shieldPos.y + 1f;
+            shieldPos.x = shieldPos.x + 0.3f * direction;
         }
 
 
-        shieldObject = (GameObject)Instantiate(shieldPrefab, xx, Quaternion.identity);
+        shieldObject = (GameObject)Instantiate(shieldPrefab, shieldPos, Quaternion.identity);
 
         shieldObject.transform.parent = gameObject.transform;
 

@@ -21,8 +21,7 @@ public class WeaponArcherController : MonoBehaviour {
 		if (directionRight == false) {
 			directionFactor = directionFactor * (-1.0f);
 		}
-		Vector3 positionDemo = new Vector3 (archerDefault.transform.position.x, archerDefault.transform.position.y, archerDefault.transform.position.z);
-		var arrowObject = (GameObject)Instantiate (arrowPrefab, positionDemo, Quaternion.identity);
+		var arrowObject = (GameObject)Instantiate (arrowPrefab, archerDefault.transform.position, Quaternion.identity);
 		if (!directionRight) {
 			Vector3 theScale = arrowObject.transform.localScale;
 			theScale.x *= -1;

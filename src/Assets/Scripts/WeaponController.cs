@@ -25,8 +25,8 @@ public class WeaponController : MonoBehaviour {
 		if (directionRight == false) {
 			directionFactor = directionFactor * (-1.0f);
 		}
-		Vector3 positionDemo = new Vector3 (player.transform.position.x + directionFactor * 0.2f, player.transform.position.y-0.1f, player.transform.position.z);
-		var shutObject = (GameObject)Instantiate (shurikenPrefab, positionDemo, Quaternion.identity);
+		Vector3 spawnPosition = new Vector3 (player.transform.position.x + directionFactor * 0.2f, player.transform.position.y-0.1f, player.transform.position.z);
+		var shutObject = (GameObject)Instantiate (shurikenPrefab, spawnPosition, Quaternion.identity);
 		ShurikenController shutController = shutObject.GetComponent<ShurikenController> ();
 		shutController.damage = shurikenDamage;
 		shutController.getDirection (directionRight);
@@ -36,8 +36,8 @@ public class WeaponController : MonoBehaviour {
 		if (directionRight == false) {
 			directionFactor = directionFactor * (-1.0f);
 		}
-		Vector3 positionDemo = new Vector3 (player.transform.position.x + directionFactor * 1.5f, player.transform.position.y + 0.3f, player.transform.position.z);
-		var bladeObject = (GameObject)Instantiate (bladePrefab, positionDemo, Quaternion.identity);
+		Vector3 spawnPosition = new Vector3 (player.transform.position.x + directionFactor * 1.5f, player.transform.position.y + 0.3f, player.transform.position.z);
+		var bladeObject = (GameObject)Instantiate (bladePrefab, spawnPosition, Quaternion.identity);
 		if (!directionRight) {
 			Vector3 theScale = bladeObject.transform.localScale;
 			theScale.x *= -1;

@@ -24,7 +24,7 @@ public class EffectObjectController : MonoBehaviour
     public void getType(int type)
     {
         mytype = type;
-        bool flag = false;
+        bool isSkillEffect = false;
         if(type==1)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = yellow;
@@ -48,36 +48,36 @@ public class EffectObjectController : MonoBehaviour
         if (type == 7)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = smoke;
-            int ok = Random.Range(0, 5);
-            if (ok == 0)
+            int roll = Random.Range(0, 5);
+            if (roll == 0)
             {
                 gameObject.GetComponent<SpriteRenderer>().sprite = redDot;
             }
-            flag = true;
+            isSkillEffect = true;
         }
         if (type == 10)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = smoke;
-            flag = true;
+            isSkillEffect = true;
         }
         if (type == 11)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = snow;
-            flag = true;
+            isSkillEffect = true;
         }
         if (type == 12)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = sparkle;
-            flag = true;
+            isSkillEffect = true;
         }
         if (type == 13)
         {
             gameObject.GetComponent<SpriteRenderer>().sprite = poison;
-            flag = true;
+            isSkillEffect = true;
         }
         float scale = Random.Range(0.3f, 0.5f);
         gameObject.transform.localScale = new Vector3(scale, scale, gameObject.transform.localScale.z);
-        if (flag)
+        if (isSkillEffect)
         {
             Invoke("startSkillAnim", 0f);
         }

@@ -97,10 +97,10 @@ public class BossWeaponController : MonoBehaviour {
 	}
 
 	public void createRainPiece() {
-		float radom10 = Random.Range (-5f, 5f); // 10m
+		float randomOffset = Random.Range (-5f, 5f); // 10m
 		GameObject player = GameObject.FindGameObjectWithTag ("Player");
 		Vector3 playerPosition = player.transform.position;
-		Vector3 spawnPosition = new Vector3 (playerPosition.x + (radom10 * 0.8f), playerPosition.y + 5, gameObject.transform.position.z);
+		Vector3 spawnPosition = new Vector3 (playerPosition.x + (randomOffset * 0.8f), playerPosition.y + 5, gameObject.transform.position.z);
 		// intantiate bullet
 		GameObject newIcePice = (GameObject)Instantiate (rainPrefab, spawnPosition, Quaternion.identity);
 		if (damageType == 7) {
